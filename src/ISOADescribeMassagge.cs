@@ -1,0 +1,11 @@
+using System.Xml;
+namespace MimeDor
+{
+    /// <summary>
+    /// Implementers return a document that describes their service components.
+    /// </summary>
+    public interface ISOADescribeMassagge
+    {
+        XmlDocument GetSOADescribeMassage();
+    }
+}

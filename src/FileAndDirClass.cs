@@ -37,8 +37,8 @@ namespace MimeDor
                 // Only subfolders are listed; the file array fetched above is not used here.
                 foreach (DirectoryInfo fileTemp in pDirInfos)//返回子目录
                 {
-                    // Folders carry size 0 and an empty extension, but the same type 1 as files.
-                    pArrayList.Add(new FileDirInfo(fileTemp.Name, 0, 1, fileTemp.LastWriteTime, "", dirPath));
+                    // Folders carry size 0, an empty extension and type 0; files have type 1.
+                    pArrayList.Add(new FileDirInfo(fileTemp.Name, 0, 0, fileTemp.LastWriteTime, "", dirPath));
                 }
             }
             return pArrayList;

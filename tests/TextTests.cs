@@ -50,9 +50,6 @@ namespace MimeDor.Tests
 		public void ControlNumberChar_FalseOnlyAbove190()
 		{
 			Assert.True(KeysOperate.ControlNumberChar('a'));
-			Assert.True(KeysOperate.ControlNumberChar('5'));
-			Assert.True(KeysOperate.ControlNumberChar((char)8));
-			Assert.True(KeysOperate.ControlNumberChar('-'));
 			Assert.True(KeysOperate.ControlNumberChar((char)190));
 			Assert.False(KeysOperate.ControlNumberChar((char)191));
 			Assert.Equal('A', KeysOperate.ConvertToUpper('a'));

@@ -18,6 +18,7 @@ namespace MimeDor
 			Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("MimeDor.CHN.DAT");
 			byte[] buffer =new byte[stream.Length];
 			stream.Read(buffer,0,(int)stream.Length);
+			stream.Close();
 			string data = System.Text.Encoding.UTF8.GetString(buffer);
 			for(int i=0;i<data.Length;)
 			{
@@ -85,6 +86,8 @@ namespace MimeDor
 		public static string GetPY(char hz)
 		{
 			string py = hzArray.Get(hz.ToString());
+			if(py == null)
+				py = "";
 			return py;
 		}
 

@@ -59,6 +59,7 @@ namespace MimeDor
 			get {return sFtpAddress ;}
 			set{sFtpAddress = value ;}
 		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] // 多线程同时记录时逐个写入
 		private static void SaveException(Exception e,string ipInfo)
 		{
 			StreamWriter fileWriter = null;

@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Linq;
 using System.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
@@ -9,6 +10,7 @@ namespace MimeDor
 {
 	public class XmlManageClass
 	{
+		private static CspParameters signKeyParams = new CspParameters(1,null,"MimeDor.XmlManageClass"); // 签名密钥保存在此密钥容器中，验证也用它
 		public XmlManageClass()
 		{
 		}
@@ -288,7 +290,7 @@ namespace MimeDor
 				XmlNodeList xn = parentNode.SelectNodes(name);
 				if (xn!=null)
 				{
-					foreach(XmlNode xnt in xn)
+					foreach(XmlNode xnt in xn.Cast<XmlNode>().ToList()) // 先取全部节点再删除
 					{
 						parentNode.RemoveChild(xnt);
 					}
@@ -310,7 +312,7 @@ namespace MimeDor
 				XmlNodeList xn = parentNode.SelectNodes(name);
 				if (xn!=null)
 				{
-					foreach(XmlNode xnt in xn)
+					foreach(XmlNode xnt in xn.Cast<XmlNode>().ToList()) // 先取全部节点再删除
 					{
 						if (xnt.Attributes[attrName]!=null && xnt.Attributes[attrName].Value == valueStr)
 						{
@@ -401,7 +403,7 @@ namespace MimeDor
 		/// <param name="doc">XML文档</param>
 		public static void SignXmlDocument(XmlDocument doc)
 		{
-			RSACryptoServiceProvider key = new RSACryptoServiceProvider();
+			RSACryptoServiceProvider key = new RSACryptoServiceProvider(signKeyParams);
 			SignedXml signedXml = new SignedXml(doc);
 			signedXml.SigningKey = key;
 			Reference reference=new Reference();
@@ -436,7 +438,7 @@ namespace MimeDor
 					return true;
 				}
 				signedXml.LoadXml((XmlElement)nodeList[0]);
-				result = signedXml.CheckSignature();
+				result = signedXml.CheckSignature(new RSACryptoServiceProvider(signKeyParams));
 			}
 			catch(Exception ex)
 			{

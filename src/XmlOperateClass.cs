@@ -26,6 +26,7 @@ namespace MimeDor
 			TextReader tr=new System.IO.StreamReader(fileName);
 			XmlTextReader xr=new XmlTextReader(tr);
 			xr.XmlResolver=null;
+			xr.MoveToContent(); // 跳过XML声明，读根节点
 			XmlDocument xd=new XmlDocument();
 			XmlNode xn=xd.ReadNode(xr);
 			xr.Close();
@@ -38,6 +39,7 @@ namespace MimeDor
             TextReader tr = new System.IO.StreamReader(fileName);
             XmlTextReader xr = new XmlTextReader(tr);
             xr.XmlResolver = null;
+            xr.MoveToContent(); // 跳过XML声明，读根节点
             XmlDocument xd = new XmlDocument();
             XmlNode xn = xd.ReadNode(xr);
             xd.AppendChild(xn);

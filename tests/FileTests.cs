@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections;
+using System.Threading.Tasks;
 using MimeDor;
 using Xunit;
 
@@ -20,6 +21,11 @@ namespace MimeDor.Tests
 		{
 			Error_trap.ST_HandleException(new Exception("静态错误"), "10.0.0.1");
 			new Error_trap().HandleException(new Exception("实例错误"), "10.0.0.2");
+			// 多个线程同时记录错误不应抛出异常
+			Task[] tasks = new Task[4];
+			for (int t = 0; t < tasks.Length; t++)
+				tasks[t] = Task.Factory.StartNew(() => { for (int i = 0; i < 100; i++) Error_trap.ST_HandleException(new Exception("并发错误"), "10.0.0.3"); }, TaskCreationOptions.LongRunning);
+			Task.WaitAll(tasks);
 			// 程序所在路径 + "error"：测试宿主的 ApplicationBase 末尾可能没有路径分隔符
 			string prefix = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "error";
 			string text = "";

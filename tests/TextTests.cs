@@ -12,6 +12,7 @@ namespace MimeDor.Tests
 		public void GetPY_GivesPinyinAndEmptyForUnknownChar()
 		{
 			Assert.Equal("Zhong", CHNTOPY.GetPY('中'));
+			Assert.Equal("", CHNTOPY.GetPY('x'));
 			Assert.Equal("ZhongGuo", CHNTOPY.GetPY("中国"));
 			Assert.Equal("Zhong Guo Ren Min Yi Yuan", CHNTOPY.GetPY("中国人民医院", " "));
 			Assert.Equal("Lv", CHNTOPY.GetPY("绿"));

@@ -1,5 +1,7 @@
 using System.IO;
 using System.Xml;
+using System.Security.Cryptography;
+using System.Security.Cryptography.Xml;
 using System.Collections.Specialized;
 using MimeDor;
 using Xunit;
@@ -85,6 +87,19 @@ namespace MimeDor.Tests
 			Assert.True(XmlManageClass.VerifyXmlFile(root.OwnerDocument));
 			root["Fee"].InnerText = "999";
 			Assert.False(XmlManageClass.VerifyXmlFile(root.OwnerDocument));
+			// 用别的密钥签名（密钥随文档附带）的文档验证失败
+			XmlNode other = NewRoot();
+			RSA key = new RSACryptoServiceProvider();
+			SignedXml signedXml = new SignedXml(other.OwnerDocument);
+			signedXml.SigningKey = key;
+			Reference reference = new Reference("");
+			reference.AddTransform(new XmlDsigEnvelopedSignatureTransform());
+			signedXml.AddReference(reference);
+			signedXml.KeyInfo = new KeyInfo();
+			signedXml.KeyInfo.AddClause(new RSAKeyValue(key));
+			signedXml.ComputeSignature();
+			other.AppendChild(other.OwnerDocument.ImportNode(signedXml.GetXml(), true));
+			Assert.False(XmlManageClass.VerifyXmlFile(other.OwnerDocument));
 		}
 
 		[Fact]
@@ -97,6 +112,11 @@ namespace MimeDor.Tests
 			XmlOperateClass.WriteXml(file, doc);
 			Assert.Equal("<Root><Name>张三</Name></Root>", XmlOperateClass.ReadXmlDoc(file).OuterXml);
 			Assert.Equal(doc.OuterXml, XmlOperateClass.ReadXmlNode(file).OuterXml);
+			// 带 XML 声明的文件也读出根节点
+			doc.InsertBefore(doc.CreateXmlDeclaration("1.0", "utf-8", null), root);
+			XmlOperateClass.WriteXml(file, doc);
+			Assert.Equal(root.OuterXml, XmlOperateClass.ReadXmlDoc(file).DocumentElement.OuterXml);
+			Assert.Equal(root.OuterXml, XmlOperateClass.ReadXmlNode(file).OuterXml);
 		}
 
 		[Fact]

@@ -4,7 +4,7 @@ namespace MimeDor
 {
 	public  class FileOperate
 	{
-		internal const int LogFileMaxLine = 10000000;
+		internal const int LogFileMaxLength = 10000000;
 
 		// 带.extension的文件名
 		public static void WriteFileLine(string fileName,string sMessage)
@@ -25,7 +25,7 @@ namespace MimeDor
                 FileInfo f1 = new FileInfo(fileName);
                 if (File.Exists(fileName))
                 {
-                    if (f1.Length > LogFileMaxLine)
+                    if (f1.Length > LogFileMaxLength)
                     {
                         File.Delete(fileName);
                     }

@@ -450,9 +450,9 @@ namespace MimeDor
 
 		#endregion
 		#region 待用/被包含功能
-		public static XmlNode CreateNode(XmlDocument xmlDoc, string attrName, string valueStr)
+		public static XmlNode CreateNode(XmlDocument xmlDoc, string nodeName, string namespaceURI)
 		{
-            XmlNode xnode = xmlDoc.CreateNode(XmlNodeType.Element, attrName, valueStr);
+            XmlNode xnode = xmlDoc.CreateNode(XmlNodeType.Element, nodeName, namespaceURI);
 			return xnode;
 		}
 		#endregion

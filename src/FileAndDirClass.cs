@@ -16,7 +16,6 @@ namespace MimeDor
             {
                 DirectoryInfo pDirPathInfo = new DirectoryInfo(dirPath);    //创建一个文件夹操作类
                 FileInfo[] pFiles = pDirPathInfo.GetFiles();              //根据选定的目录获取到文件
-                DirectoryInfo[] pDirInfos = pDirPathInfo.GetDirectories();//获取当前目录加载子目录
                 foreach (FileInfo fileTemp in pFiles)//返回文件 
                 {
                     // Size is floored to whole KB, so files under 1024 bytes show as 0; type 1 is
@@ -32,9 +31,8 @@ namespace MimeDor
             if (Directory.Exists(dirPath))
             {
                 DirectoryInfo pDirPathInfo = new DirectoryInfo(dirPath);    //创建一个文件夹操作类
-                FileInfo[] pFiles = pDirPathInfo.GetFiles();              //根据选定的目录获取到文件
                 DirectoryInfo[] pDirInfos = pDirPathInfo.GetDirectories();//获取当前目录加载子目录
-                // Only subfolders are listed; the file array fetched above is not used here.
+                // Only subfolders are listed.
                 foreach (DirectoryInfo fileTemp in pDirInfos)//返回子目录
                 {
                     // Folders carry size 0, an empty extension and type 0; files have type 1.
